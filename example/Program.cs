@@ -35,7 +35,7 @@ public static class Program {
 		race.Cross(race.Rival);
 		Console.WriteLine("Finish line: " + race.Finish.Position.text);
 		race.End(1, 5);
-		Engine.Run(15);
+		Engine.Run(160);
 		ResultsManager results = race.Results;
 		Console.WriteLine("Results panel shown: " + results.ResultsPanel.activeSelf + ", pause button shown: " + results.PauseButton.activeSelf);
 		Console.WriteLine("Medal " + results.MedalAwarded.GetComponent<Image>().sprite.name + ", fastest lap " + results.FastestLapTimeText.text + ", best lap " + results.BestLapTimeText.text + ", prize " + results.PrizeFundText.text + ", total " + results.TotalCash.text);

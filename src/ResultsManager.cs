@@ -104,10 +104,13 @@ public class ResultsManager : MonoBehaviour {
 				PrizeFund-=300;
 			}
 		
-			// Runs every frame while the race is finished; DisplayPanel guards itself with DoOnce,
-			// but InvokeRepeating is scheduled again each frame.
-			StartCoroutine(DisplayPanel());
-			InvokeRepeating("CountCashPrize",4.0f,0.3f);
+			// Starts on the first finished frame only: DisplayPanel sets DoOnce as it starts, so the
+			// cash count is scheduled once.
+			if(DoOnce==0)
+			{
+				StartCoroutine(DisplayPanel());
+				InvokeRepeating("CountCashPrize",4.0f,0.3f);
+			}
 		}		
 		
 		

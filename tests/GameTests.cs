@@ -130,6 +130,8 @@ public class GameTests {
 		Assert.Equal("Gold", PlayerPrefs.GetString("MedalRace1"));
 		Assert.Equal(1, PlayerPrefs.GetInt("LevelCompletedRace1"));
 		Assert.Equal(1200, PlayerPrefs.GetInt("Cash"));
+		Assert.Equal("= $236", race.Results.TotalCash.text);
+		Engine.Run(300);
 		Assert.Equal("= $1200", race.Results.TotalCash.text);
 	}
 
