@@ -108,6 +108,7 @@ public class Race {
 		Results.PauseButton = new GameObject("PauseButton");
 		Results.GoldMinutes = 1;
 		Results.SilverMinutes = 1;
+		Results.SilverSeconds = 5;
 		Results.BronzeMinutes = 1;
 		Results.BronzeSeconds = 10;
 		Results.GoldMedalImage = new Sprite { name = "Gold" };

@@ -138,7 +138,7 @@ public class ResultsManager : MonoBehaviour {
 			PlayerPrefs.SetString("Medal" + RaceManager.GetComponent<RaceManager>().LevelName, "Gold");
 		}
 		
-		else if(FastestLapTime>=SilverMedal && FastestLapTime<BronzeMedal)
+		else if(FastestLapTime>GoldMedal && FastestLapTime<BronzeMedal)
 		{
 			MedalAwarded.GetComponent<Image>().sprite=SilverMedalImage;
 		
