@@ -101,7 +101,7 @@ public class ResultsManager : MonoBehaviour {
 			if(CheckPosition.GetComponent<CheckPosition>().FinalPosition>=2 && MinusOnceOnly==0 && RaceManager.GetComponent<RaceManager>().LevelName== "Race1" || CheckPosition.GetComponent<CheckPosition>().FinalPosition>=2 && MinusOnceOnly==0 && RaceManager.GetComponent<RaceManager>().LevelName== "Race2" || CheckPosition.GetComponent<CheckPosition>().FinalPosition>=2 && MinusOnceOnly==0 && RaceManager.GetComponent<RaceManager>().LevelName== "Race3" || CheckPosition.GetComponent<CheckPosition>().FinalPosition>=2 && MinusOnceOnly==0 && RaceManager.GetComponent<RaceManager>().LevelName== "Race4" || CheckPosition.GetComponent<CheckPosition>().FinalPosition>=2 && MinusOnceOnly==0 && RaceManager.GetComponent<RaceManager>().LevelName== "Race5" || CheckPosition.GetComponent<CheckPosition>().FinalPosition>=2 && MinusOnceOnly==0 && RaceManager.GetComponent<RaceManager>().LevelName== "Race6" || CheckPosition.GetComponent<CheckPosition>().FinalPosition>=2 && MinusOnceOnly==0 && RaceManager.GetComponent<RaceManager>().LevelName== "Race7")
 			{
 				MinusOnceOnly=1;
-				PrizeFund-=300;
+				PrizeFund=Math.Max(PrizeFund-300,0);
 			}
 		
 			// Starts on the first finished frame only: DisplayPanel sets DoOnce as it starts, so the
@@ -149,7 +149,7 @@ public class ResultsManager : MonoBehaviour {
 			if(MinusforAwards==0)
 			{
 				MinusforAwards=1;
-				PrizeFund-=500;
+				PrizeFund=Math.Max(PrizeFund-500,0);
 			}
 		}
 		
@@ -162,7 +162,7 @@ public class ResultsManager : MonoBehaviour {
 			if(MinusforAwards==0)
 			{
 				MinusforAwards=1;
-				PrizeFund-=800;
+				PrizeFund=Math.Max(PrizeFund-800,0);
 			}
 		}
 		
@@ -206,7 +206,6 @@ public class ResultsManager : MonoBehaviour {
 				GetComponent<AudioSource>().Play();
 			}
 		}
-		// Checks exactly zero: a PrizeFund already below zero never stops the repeat or the sound.
 		if(PrizeFund==0)
 		{
 		GetComponent<AudioSource>().Stop();

@@ -151,12 +151,13 @@ public class GameTests {
 	}
 
 	[Theory]
-	[InlineData("Race7", 700)]
-	[InlineData("Race8", 1000)]
-	public void SecondPlaceCostsOnceOnTheFirstSevenRaces(string levelName, int cash)
+	[InlineData("Race7", 0, 700)]
+	[InlineData("Race8", 0, 1000)]
+	[InlineData("Race1", 1, 0)]
+	public void SecondPlaceCostsOnceOnTheFirstSevenRaces(string levelName, int minutes, int cash)
 	{
 		Race race = RaceWonBy(levelName, r => r.Rival);
-		race.End(0, 55);
+		race.End(minutes, 55);
 		Engine.Run(2);
 		Assert.Equal(cash, PlayerPrefs.GetInt("Cash"));
 	}
