@@ -17,13 +17,13 @@ public class SpawnChosenCar : MonoBehaviour {
 		// ConeRace spawns the car at the prefab's own pose; other scenes use SpawnCarHere.
 		if(Application.loadedLevelName=="ConeRace")
 		{
-			GameObject CarSpawned = (GameObject)Instantiate(TheCars[PlayerPrefs.GetInt("CarSelected")],TheCars[PlayerPrefs.GetInt("CarSelected")].transform.position,TheCars[PlayerPrefs.GetInt("CarSelected")].transform.rotation);
+			Instantiate(TheCars[PlayerPrefs.GetInt("CarSelected")],TheCars[PlayerPrefs.GetInt("CarSelected")].transform.position,TheCars[PlayerPrefs.GetInt("CarSelected")].transform.rotation);
 		}
 		else
 			
 		{
 			// CarSelected must be a valid index into TheCars.
-			GameObject CarSpawned = (GameObject)Instantiate(TheCars[PlayerPrefs.GetInt("CarSelected")],SpawnCarHere.transform.position,SpawnCarHere.transform.rotation);
+			Instantiate(TheCars[PlayerPrefs.GetInt("CarSelected")],SpawnCarHere.transform.position,SpawnCarHere.transform.rotation);
 		}
 		
 		

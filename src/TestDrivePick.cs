@@ -13,7 +13,7 @@ public class TestDrivePick : MonoBehaviour {
 		}
 			
 		// Spawns at the prefab's own stored position and rotation.
-		GameObject CarSpawned = (GameObject)Instantiate(TheCars[PlayerPrefs.GetInt("TestDrive")],TheCars[PlayerPrefs.GetInt("TestDrive")].transform.position,TheCars[PlayerPrefs.GetInt("TestDrive")].transform.rotation);
+		Instantiate(TheCars[PlayerPrefs.GetInt("TestDrive")],TheCars[PlayerPrefs.GetInt("TestDrive")].transform.position,TheCars[PlayerPrefs.GetInt("TestDrive")].transform.rotation);
 		
 		
 	}
