@@ -6,6 +6,6 @@ public class TweetMe : MonoBehaviour {
 	public void Sharetweet()
   {
     // Every field is URL-escaped before being appended to the tweet intent query.
-    Application.OpenURL("http://twitter.com/intent/tweet?text=" + WWW.EscapeURL("I'm Playing 'Drive Hard' from the AppStore, you got to check this out and try to beat my times https://play.google.com/store/apps/details?id=com.galrelia.drivehard") + "&amp;url=" +   WWW.EscapeURL("\t") + "&amp;related=" +    WWW.EscapeURL("\t") + "&amp;lang=" +    WWW.EscapeURL("en"));
+    Application.OpenURL(Address + "?text=" + WWW.EscapeURL("I'm Playing 'Drive Hard' from the AppStore, you got to check this out and try to beat my times https://play.google.com/store/apps/details?id=com.galrelia.drivehard") + "&amp;url=" +   WWW.EscapeURL("\t") + "&amp;related=" +    WWW.EscapeURL("\t") + "&amp;lang=" +    WWW.EscapeURL("en"));
   }
 }
