@@ -60,18 +60,18 @@ public class CheckPosition : MonoBehaviour {
 	PrepareToRecord=1;
 	}
 	
-	void OnTriggerEnter(Collider CarType)
+	void OnTriggerEnter(Collider car)
 	{
 		// Only the first qualifying crossing counts: Body means the player won, Racer means the
 		// rival did.
-		if(CarType.tag=="Body" && Globals.RaceStarted==1 && PositionRecorded==0 && PrepareToRecord==1)
+		if(car.tag=="Body" && Globals.RaceStarted==1 && PositionRecorded==0 && PrepareToRecord==1)
 		{
 			PositionRecorded=1;
 			FinalPosition=1;
 			Position.text="1st";
 		}
 		
-		if(CarType.tag=="Racer" && Globals.RaceStarted==1 && PositionRecorded==0 && PrepareToRecord==1)
+		if(car.tag=="Racer" && Globals.RaceStarted==1 && PositionRecorded==0 && PrepareToRecord==1)
 		{
 			PositionRecorded=1;
 			FinalPosition=2;
