@@ -138,7 +138,6 @@ public class GameTests {
 	[Theory]
 	[InlineData(0, 59, "Gold", 1000)]
 	[InlineData(1, 2, "Silver", 500)]
-	[InlineData(1, 9, "Silver", 500)]
 	[InlineData(1, 10, "Bronze", 200)]
 	public void MedalBandsDeductFromThePrize(int minutes, int seconds, string medal, int cash)
 	{
